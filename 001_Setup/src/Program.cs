@@ -98,10 +98,10 @@ namespace Setup
                     }
                     process.Dispose();
                 }
-                // A null result, meaning the version could not be read, compares as lower than any
-                // Version, so it takes the remove-and-install path.
+                // A null result, meaning the version could not be read, takes the remove-and-install
+                // path, as a version below 1.0.0.7 does.
                 Version version = GetInstalledVersion();
-                if (version < new Version("1.0.0.7"))
+                if (version == null || version < new Version("1.0.0.7"))
                 {
                     using (Process process = new Process())
                     {

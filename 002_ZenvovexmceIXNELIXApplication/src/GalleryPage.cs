@@ -206,7 +206,7 @@ namespace Zenvovex.mceIXNELIX.Application
 
     /// <summary>
     /// Write-only trigger. 0 tunes the typed number, or the last watched channel when nothing was
-    /// typed. 1 and 2 look up the channel above or below the one now watching.
+    /// typed. 1 and 2 tune the channel above or below the one now watching, where there is one.
     /// </summary>
     public int ChangeChannel
     {
@@ -244,11 +244,13 @@ namespace Zenvovex.mceIXNELIX.Application
               break;
             case 1:
               channel = GetChannel(Convert.ToInt32(_currentWatchingChannel.Number), ChannelDirection.Up);
-              GoToChannel(selectionNumber);
+              if (channel != null)
+                GoToChannel(channel.Number);
               break;
             case 2:
               channel = GetChannel(Convert.ToInt32(_currentWatchingChannel.Number), ChannelDirection.Down);
-              GoToChannel(selectionNumber);
+              if (channel != null)
+                GoToChannel(channel.Number);
               break;
           }
         }
@@ -431,8 +433,8 @@ namespace Zenvovex.mceIXNELIX.Application
     {
       get
       {
-        // Reads the flag from the watching channel. LoadFavorites sets it, but toggling in
-        // OnFavoritesChangedEvent does not update it.
+        // Reads the flag from the watching channel, which LoadFavorites sets and
+        // OnFavoritesChangedEvent keeps in step.
         if (_currentWatchingChannel.Favorite)
         {
           return "Added to Favorites";
@@ -566,10 +568,12 @@ namespace Zenvovex.mceIXNELIX.Application
       if (_favorites.IndexOf(_currentWatchingChannel.Number) == -1)
       {
         _favorites.Add(_currentWatchingChannel.Number);
+        _currentWatchingChannel.Favorite = true;
       }
       else
       {
         _favorites.Remove(_currentWatchingChannel.Number);
+        _currentWatchingChannel.Favorite = false;
       }
 
       SaveFavorites();
@@ -836,9 +840,9 @@ namespace Zenvovex.mceIXNELIX.Application
       }
       else
       {
-        // The signed-in favourites string is split on '|'. Each part must parse as an int, so an
-        // empty string throws here.
-        string[] favorites = _currentUser.Favorites.Split('|');
+        // The signed-in favourites string is split on '|'. Empty parts are no channel, so a user
+        // with no favourites has none.
+        string[] favorites = _currentUser.Favorites.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
         foreach (string channel in favorites)
         {
           _favorites.Add(Convert.ToInt32(channel));
