@@ -53,6 +53,7 @@ namespace ChannelsWS
                 XmlElement call = (XmlElement)request.SelectSingleNode("/*[local-name()='Envelope']/*[local-name()='Body']/*");
                 XmlNode argument = call.SelectSingleNode("*");
                 XmlDocument data = new XmlDocument();
+                data.PreserveWhitespace = true;
                 data.Load(dataFile);
                 string result;
                 switch (call.LocalName)
