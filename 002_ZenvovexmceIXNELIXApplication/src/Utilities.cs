@@ -55,9 +55,13 @@ namespace Zenvovex.mceIXNELIX.Application {
 
             XmlReader xr = new XmlTextReader(tr);
             DataSet ds = new DataSet(dataFileName);
-            ds.ReadXml(xr);
-            tr.Close();
-            tr.Dispose();
+            try {
+                ds.ReadXml(xr);
+            } finally {
+                // Closed even when the file does not parse, so that it can be recreated.
+                tr.Close();
+                tr.Dispose();
+            }
             return ds;
         }
 
