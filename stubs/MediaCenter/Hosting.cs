@@ -34,7 +34,7 @@ namespace Microsoft.MediaCenter.Hosting
     /// <summary>
     /// Opens pages by resx://Assembly/BaseName/Name address and keeps the history that BackPage
     /// steps back through. Pages are not rendered: the page's name and the names of the properties
-    /// handed to it are printed.
+    /// handed to it (with the text of string properties) are printed.
     /// </summary>
     public class HistoryOrientedPageSession
     {
@@ -64,7 +64,10 @@ namespace Microsoft.MediaCenter.Hosting
             Assembly assembly = Assembly.Load(parts[0]);
             if (new ResourceManager(parts[1], assembly).GetObject(parts[2]) == null)
                 throw new MissingManifestResourceException("No resource " + parts[2] + " in " + parts[1]);
-            Console.WriteLine("Page: " + parts[2] + " (" + string.Join(", ", uiProperties.Keys) + ")");
+            List<string> names = new List<string>();
+            foreach (KeyValuePair<string, object> property in uiProperties)
+                names.Add(property.Value is string ? property.Key + ": \"" + property.Value + "\"" : property.Key);
+            Console.WriteLine("Page: " + parts[2] + " (" + string.Join(", ", names) + ")");
         }
     }
 }
