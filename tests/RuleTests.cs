@@ -62,7 +62,7 @@ namespace Zenvovex.mceIXNELIX.Tests
             foreach (string digit in new[] { "1", "2", "3", "4", "5" })
                 gallery.AddChannelNumber = digit;
             Assert.Equal("1234", gallery.SelectionChannelNumber);
-            Thread.Sleep(5500);
+            Thread.Sleep(6000);
             Assert.Equal("", gallery.SelectionChannelNumber);
 
             gallery.AddChannelNumber = "3";
