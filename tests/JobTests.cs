@@ -139,6 +139,8 @@ namespace Zenvovex.mceIXNELIX.Tests
             Assert.Equal("http://www.streamhost.example/streams.aspx?channel=1", gallery.Url);
             Tune(gallery, "9");
             Assert.EndsWith("channel=9", gallery.Url);
+            Tune(gallery, "2");
+            Assert.EndsWith("channel=9", gallery.Url);
             gallery.ChangeChannel = 0;
             Assert.EndsWith("channel=1", gallery.Url);
             gallery.ChangeChannel = 1;

@@ -266,10 +266,13 @@ namespace Zenvovex.mceIXNELIX.Application
 
     private void GoToChannel(int number)
     {
+      // A number that no channel has tunes nothing.
+      Channel channel = GetChannel(number, ChannelDirection.Neutral);
+      if (channel == null)
+        return;
       // The previous channel is kept so that an empty entry followed by ChangeChannel = 0 switches
       // back to it.
       _lastWatchedChannel = _currentWatchingChannel;
-      Channel channel = GetChannel(number, ChannelDirection.Neutral);
       _currentWatchingChannel = channel;
 
       // Adult gating depends on the "xxxadult" tag. A signed-out viewer and a viewer without
