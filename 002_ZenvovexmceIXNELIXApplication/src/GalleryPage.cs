@@ -629,8 +629,14 @@ namespace Zenvovex.mceIXNELIX.Application
         string encryptedString = EncodeHelper.Encrypt(v, true);
 
         ChannelsWS.ChannelsWS cw = new ChannelsWS.ChannelsWS();
-        cw.SaveFavorites(encryptedString);
-        cw.Dispose();
+        try
+        {
+          cw.SaveFavorites(encryptedString);
+        }
+        finally
+        {
+          cw.Dispose();
+        }
       }
     }
 
