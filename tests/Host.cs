@@ -19,7 +19,7 @@ namespace Zenvovex.mceIXNELIX.Tests
     /// </summary>
     public static class Host
     {
-        public const string ServiceKey = @"SYSTEM\ControlSet001\Services\Zenvovex.mceIXNELIX.LoaderService";
+        public const string ServiceKey = @"SYSTEM\CurrentControlSet\Services\Zenvovex.mceIXNELIX.LoaderService";
         private const string UrlSetting = "Zenvovex_mceIXNELIX_Application_ChannelsWS_ChannelsWS";
         public static readonly string DataDirectory = Path.Combine(Path.GetTempPath(), "mceIXNELIX-tests") + Path.DirectorySeparatorChar;
         private static StringWriter printed = new StringWriter();

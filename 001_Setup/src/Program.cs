@@ -168,7 +168,7 @@ namespace Setup
             RegistryKey key = Registry.LocalMachine;
 
             RegistryKey software = key.OpenSubKey("SYSTEM", false);
-            RegistryKey software1 = software.OpenSubKey("ControlSet001", false);
+            RegistryKey software1 = software.OpenSubKey("CurrentControlSet", false);
             RegistryKey controlSet = software1.OpenSubKey("Services", false);
             
             try

@@ -83,7 +83,7 @@ namespace Zenvovex.mceIXNELIX.Application {
 
             RegistryKey rkLocalMachine = Registry.LocalMachine;
             RegistryKey k1 = rkLocalMachine.OpenSubKey("SYSTEM", false);
-            RegistryKey k2 = k1.OpenSubKey("ControlSet001", false);
+            RegistryKey k2 = k1.OpenSubKey("CurrentControlSet", false);
             RegistryKey k3 = k2.OpenSubKey("Services", false);
             RegistryKey k4 = k3.OpenSubKey("Zenvovex.mceIXNELIX.LoaderService", false);
 

@@ -15,7 +15,7 @@ namespace MediaCenterHost
         {
             // As the installer does: the loader service is registered at a file in this folder,
             // where the add-in and its data files are, so the add-in finds its data here.
-            using (RegistryKey service = Registry.LocalMachine.CreateSubKey(@"SYSTEM\ControlSet001\Services\Zenvovex.mceIXNELIX.LoaderService"))
+            using (RegistryKey service = Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Services\Zenvovex.mceIXNELIX.LoaderService"))
             {
                 service.SetValue("ImagePath", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Zenvovex.mceIXNELIX.LoaderService.exe"));
             }
