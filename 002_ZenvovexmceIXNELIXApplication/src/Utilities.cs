@@ -88,6 +88,10 @@ namespace Zenvovex.mceIXNELIX.Application {
             RegistryKey k4 = k3.OpenSubKey("Zenvovex.mceIXNELIX.LoaderService", false);
 
             string ResultPath = k4.GetValue("ImagePath").ToString().Replace("\"", "").Replace("\\\\", "");
+            k4.Close();
+            k3.Close();
+            k2.Close();
+            k1.Close();
             ResultPath = Path.GetDirectoryName(ResultPath) + "\\";
 
             return ResultPath;
