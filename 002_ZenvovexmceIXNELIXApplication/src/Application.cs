@@ -247,9 +247,14 @@ namespace Zenvovex.mceIXNELIX.Application {
         /// Validate login and password.
         /// </summary>
         /// <param name="token">Encrypted login token</param>
+        /// <returns>the user's XML, or null when the login is not valid or the service cannot be reached</returns>
         private string ValidateLogin(string token) {
             ChannelsWS.ChannelsWS ws = new ChannelsWS.ChannelsWS();
-            string oUserXml = ws.GetUser(token);
+            string oUserXml = null;
+            try {
+                oUserXml = ws.GetUser(token);
+            } catch {
+            }
             ws.Dispose();
             return oUserXml;
         }
