@@ -75,7 +75,6 @@ namespace Setup
                         // finish
                         process.WaitForExit();
                     }
-                    int exitCode = process.ExitCode;
                     process.Dispose();
                 }
             }
@@ -167,17 +166,17 @@ namespace Setup
         {
             RegistryKey key = Registry.LocalMachine;
 
-            RegistryKey software = key.OpenSubKey("SYSTEM", false);
-            RegistryKey software1 = software.OpenSubKey("CurrentControlSet", false);
-            RegistryKey controlSet = software1.OpenSubKey("Services", false);
+            RegistryKey system = key.OpenSubKey("SYSTEM", false);
+            RegistryKey controlSet = system.OpenSubKey("CurrentControlSet", false);
+            RegistryKey services = controlSet.OpenSubKey("Services", false);
             
             try
             {
-                RegistryKey sect = controlSet.OpenSubKey("Zenvovex.mceIXNELIX.LoaderService", false);
+                RegistryKey service = services.OpenSubKey("Zenvovex.mceIXNELIX.LoaderService", false);
                 // ImagePath may be quoted, and the quotes have to be removed before it can be used
                 // as a file path.
-                string loc = sect.GetValue("ImagePath").ToString().Replace("\"", "").Replace("\\\\", "");
-                FileVersionInfo fvi = FileVersionInfo.GetVersionInfo(loc);
+                string imagePath = service.GetValue("ImagePath").ToString().Replace("\"", "").Replace("\\\\", "");
+                FileVersionInfo fvi = FileVersionInfo.GetVersionInfo(imagePath);
                 // The Version constructor throws if ProductVersion is null or not in dotted
                 // numeric form, and the catch below turns that into null.
                 return new Version(fvi.ProductVersion);
