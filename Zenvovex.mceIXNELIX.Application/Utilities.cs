@@ -82,16 +82,16 @@ namespace Zenvovex.mceIXNELIX.Application {
         public static string GetCurrentDirectory() {
 
             RegistryKey rkLocalMachine = Registry.LocalMachine;
-            RegistryKey k1 = rkLocalMachine.OpenSubKey("SYSTEM", false);
-            RegistryKey k2 = k1.OpenSubKey("CurrentControlSet", false);
-            RegistryKey k3 = k2.OpenSubKey("Services", false);
-            RegistryKey k4 = k3.OpenSubKey("Zenvovex.mceIXNELIX.LoaderService", false);
+            RegistryKey system = rkLocalMachine.OpenSubKey("SYSTEM", false);
+            RegistryKey controlSet = system.OpenSubKey("CurrentControlSet", false);
+            RegistryKey services = controlSet.OpenSubKey("Services", false);
+            RegistryKey service = services.OpenSubKey("Zenvovex.mceIXNELIX.LoaderService", false);
 
-            string ResultPath = k4.GetValue("ImagePath").ToString().Replace("\"", "").Replace("\\\\", "");
-            k4.Close();
-            k3.Close();
-            k2.Close();
-            k1.Close();
+            string ResultPath = service.GetValue("ImagePath").ToString().Replace("\"", "").Replace("\\\\", "");
+            service.Close();
+            services.Close();
+            controlSet.Close();
+            system.Close();
             ResultPath = Path.GetDirectoryName(ResultPath) + "\\";
 
             return ResultPath;
