@@ -85,9 +85,9 @@ namespace Zenvovex.mceIXNELIX.Application
 
     public static UserPreferences Get()
     {
-      UserPreferences applicationSettings = new UserPreferences();
-      applicationSettings.Load();
-      return applicationSettings;
+      UserPreferences userPreferences = new UserPreferences();
+      userPreferences.Load();
+      return userPreferences;
     }
   }
 
