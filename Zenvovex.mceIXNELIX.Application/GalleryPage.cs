@@ -243,12 +243,12 @@ namespace Zenvovex.mceIXNELIX.Application
               GoToChannel(selectionNumber);
               break;
             case 1:
-              channel = GetChannel(Convert.ToInt32(_currentWatchingChannel.Number), ChannelDirection.Up);
+              channel = GetChannel(_currentWatchingChannel.Number, ChannelDirection.Up);
               if (channel != null)
                 GoToChannel(channel.Number);
               break;
             case 2:
-              channel = GetChannel(Convert.ToInt32(_currentWatchingChannel.Number), ChannelDirection.Down);
+              channel = GetChannel(_currentWatchingChannel.Number, ChannelDirection.Down);
               if (channel != null)
                 GoToChannel(channel.Number);
               break;
@@ -336,8 +336,7 @@ namespace Zenvovex.mceIXNELIX.Application
         try
         {
           // First() throws when nothing matches; the catch turns that into a null return.
-          Channel c = channels.First();
-          return c;
+          return channels.First();
         }
         catch { }
       }
@@ -598,9 +597,8 @@ namespace Zenvovex.mceIXNELIX.Application
         favoritesTable.Rows.Clear();
         foreach (int number in _favorites)
         {
-          int n = number;
           DataRow favoritesRow = favoritesTable.NewRow();
-          favoritesRow["Favorite"] = n;
+          favoritesRow["Favorite"] = number;
           favoritesTable.Rows.Add(favoritesRow);
         }
         Utilities.SaveDataFile(favoritesDataSet, "tbl_Favorites.xml");
@@ -612,15 +610,14 @@ namespace Zenvovex.mceIXNELIX.Application
         bool first = true;
         foreach (int number in _favorites)
         {
-          int n = number;
           if (first)
           {
-            numbers += n.ToString();
+            numbers += number.ToString();
             first = false;
           }
           else
           {
-            numbers += "," + n;
+            numbers += "," + number;
           }
         }
 
@@ -650,9 +647,9 @@ namespace Zenvovex.mceIXNELIX.Application
       FilterContent(genreFilter.Description, countryFilter.Description, languageFilter.Description);
 
       // The chosen descriptions are saved so FindFilter can restore them on the next start.
-      _applicationSettings.GenreSelected = ((DataSetHelpers.Filter)GenreFilters.Chosen).Description;
-      _applicationSettings.LanguageSelected = ((DataSetHelpers.Filter)LanguageFilters.Chosen).Description;
-      _applicationSettings.CountrySelected = ((DataSetHelpers.Filter)CountryFilters.Chosen).Description;
+      _applicationSettings.GenreSelected = genreFilter.Description;
+      _applicationSettings.LanguageSelected = languageFilter.Description;
+      _applicationSettings.CountrySelected = countryFilter.Description;
 
       _applicationSettings.Save();
     }
@@ -685,8 +682,7 @@ namespace Zenvovex.mceIXNELIX.Application
         ModelItem item = new DataSetHelpers.Filter(page, showName);
         items.Add(item);
       }
-      Choice choices = new Choice(page, null, items) { Chosen = filter };
-      return choices;
+      return new Choice(page, null, items) { Chosen = filter };
     }
 
     private void FilterContent(string genreFilter, string countryFilter, string languageFilter)
@@ -759,7 +755,7 @@ namespace Zenvovex.mceIXNELIX.Application
         Id = channel.Id,
         Number = channel.Number.ToString(),
         Tags = channel.Tags,
-        Favorite = _favorites.IndexOf(Convert.ToInt32(channel.Number)) > -1 ? true : false
+        Favorite = _favorites.IndexOf(channel.Number) > -1
       };
       // Selecting a gallery item tunes by its number string, which is parsed back to an int.
       item.Invoked += delegate (object sender, EventArgs args)
