@@ -38,7 +38,7 @@ namespace Zenvovex.mceIXNELIX.Application
     private Timer _currentTimeTimer;
     private Timer _favoriteMessageTimer;
     private Timer _initializeTimer;
-    private Timer _initializeTimer2;
+    private Timer _showMenuTimer;
     private Channel _lastWatchedChannel;
     private Channel _currentWatchingChannel;
     private Channel _currentSelectedChannel;
@@ -64,7 +64,7 @@ namespace Zenvovex.mceIXNELIX.Application
       LoadChannels();
       LoadFavorites();
       Content = new VirtualList(this, null) { EnableSlowDataRequests = false };
-      CreateShowGalleryFilters();
+      CreateGalleryFilters();
       _currentTimeTimer = new Timer();
       _currentTimeTimer.Interval = 10000;
       _currentTimeTimer.Tick += new EventHandler(_currentTimeTimer_Tick);
@@ -84,10 +84,10 @@ namespace Zenvovex.mceIXNELIX.Application
       _initializeTimer.Interval = 100;
       _initializeTimer.Tick += new EventHandler(_initializeTimer_Tick);
       _initializeTimer.Enabled = false;
-      _initializeTimer2 = new Timer();
-      _initializeTimer2.Interval = 100;
-      _initializeTimer2.Tick += new EventHandler(_initializeTimer2_Tick);
-      _initializeTimer2.Enabled = false;
+      _showMenuTimer = new Timer();
+      _showMenuTimer.Interval = 100;
+      _showMenuTimer.Tick += new EventHandler(_showMenuTimer_Tick);
+      _showMenuTimer.Enabled = false;
       // Starts the two-stage start-up: after 100 ms channel 1 is tuned, then after another 100 ms
       // the menu is shown.
       _initializeTimer.Enabled = true;
@@ -127,12 +127,12 @@ namespace Zenvovex.mceIXNELIX.Application
       // channel 1.
       selectionChannelNumber = "1";
       ChangeChannel = 0;
-      _initializeTimer2.Enabled = true;
+      _showMenuTimer.Enabled = true;
     }
 
-    private void _initializeTimer2_Tick(object sender, EventArgs e)
+    private void _showMenuTimer_Tick(object sender, EventArgs e)
     {
-      _initializeTimer2.Enabled = false;
+      _showMenuTimer.Enabled = false;
       ShowMenu = true;
     }
 
@@ -159,7 +159,7 @@ namespace Zenvovex.mceIXNELIX.Application
       set { _currentSelectedChannel = value; }
     }
 
-    private void CreateShowGalleryFilters()
+    private void CreateGalleryFilters()
     {
       // Setting each Choice fires OnActiveFilterChanged, but no handler is attached to
       // ActiveFilterChanged yet, so these assignments do not filter.
@@ -675,11 +675,11 @@ namespace Zenvovex.mceIXNELIX.Application
       // The "All" entry is always index 0 and is chosen by default.
       ModelItem filter = new DataSetHelpers.Filter(page, Resources.WebTV_Filter_All);
       items.Add(filter);
-      DataTable shows = dataSet.Tables[tableName];
-      foreach (DataRow show in shows.Rows)
+      DataTable table = dataSet.Tables[tableName];
+      foreach (DataRow row in table.Rows)
       {
-        string showName = (string)show[nameColumn];
-        ModelItem item = new DataSetHelpers.Filter(page, showName);
+        string name = (string)row[nameColumn];
+        ModelItem item = new DataSetHelpers.Filter(page, name);
         items.Add(item);
       }
       return new Choice(page, null, items) { Chosen = filter };
@@ -729,7 +729,7 @@ namespace Zenvovex.mceIXNELIX.Application
 
         foreach (Channel channel in channels)
         {
-          Content.Add(CreateShowGalleryItem(channel));
+          Content.Add(CreateGalleryItem(channel));
         }
       }
       else
@@ -740,13 +740,13 @@ namespace Zenvovex.mceIXNELIX.Application
           // genre, country or language filter.
           if (_favorites.IndexOf(channel.Number) > -1)
           {
-            Content.Add(CreateShowGalleryItem(channel));
+            Content.Add(CreateGalleryItem(channel));
           }
         }
       }
     }
 
-    private DataSetHelpers.GalleryItem CreateShowGalleryItem(Channel channel)
+    private DataSetHelpers.GalleryItem CreateGalleryItem(Channel channel)
     {
       DataSetHelpers.GalleryItem item = new DataSetHelpers.GalleryItem()
       {
