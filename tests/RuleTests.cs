@@ -8,7 +8,7 @@ using App = Zenvovex.mceIXNELIX.Application.Application;
 namespace Zenvovex.mceIXNELIX.Tests
 {
     /// <summary>
-    /// The rules that the jobs rest on, where a job's test does not already reach them.
+    /// The rules that the add-in rests on, where AddInTests do not already reach them.
     /// </summary>
     public class RuleTests
     {

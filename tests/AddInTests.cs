@@ -11,11 +11,11 @@ using App = Zenvovex.mceIXNELIX.Application.Application;
 namespace Zenvovex.mceIXNELIX.Tests
 {
     /// <summary>
-    /// One test a job, each through MyAddIn as the host launches it.
+    /// What the add-in does, each through MyAddIn as the host launches it.
     /// </summary>
-    public class JobTests
+    public class AddInTests
     {
-        public JobTests()
+        public AddInTests()
         {
             Host.Reset();
         }
@@ -190,7 +190,7 @@ namespace Zenvovex.mceIXNELIX.Tests
         [Fact]
         public void SetupReadsInstalledVersionFromRegisteredServiceFile()
         {
-            Host.Register(typeof(JobTests).Assembly.Location);
+            Host.Register(typeof(AddInTests).Assembly.Location);
             Assert.Equal(new Version(1, 0, 0, 7), Setup.Program.GetInstalledVersion());
             Registry.LocalMachine.DeleteSubKeyTree(Host.ServiceKey);
             Assert.Null(Setup.Program.GetInstalledVersion());
